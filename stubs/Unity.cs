@@ -46,7 +46,7 @@ namespace UnityEngine
                 this.transform = transform;
             }
             scene.Add(component);
-            type.GetMethod("Awake", BindingFlags.Instance | BindingFlags.NonPublic)?.Invoke(component, null);
+            type.GetMethod("Awake", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(component, null);
             return component;
         }
     }
