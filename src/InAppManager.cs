@@ -30,7 +30,7 @@ public class InAppManager : Singleton<InAppManager>
         List<string> restored = this.storeController.RestoreTransactions();
         foreach(string productId in restored)
         {
-            if(productId is InappProductIds.productId8 or InappProductIds.productId9)
+            if(productId is InappProductIds.pack1 or InappProductIds.pack2)
             {
                 this.give(productId);
             }
@@ -48,13 +48,13 @@ public class InAppManager : Singleton<InAppManager>
         DataManager dataManager = Singleton<DataManager>.Instance;
         dataManager.coinCount += productId switch
         {
-            InappProductIds.productId5 => 25000,
-            InappProductIds.productId6 => 77000,
-            InappProductIds.productId7 => 132000,
+            InappProductIds.gold1 => 25000,
+            InappProductIds.gold2 => 77000,
+            InappProductIds.gold3 => 132000,
             _ => 0
         };
-        dataManager.noAds |= productId == InappProductIds.productId8;
-        if(productId == InappProductIds.productId9 && !dataManager.listPets.Exists(pet => pet.imageIndex >= 21 && pet.imageIndex <= 23))
+        dataManager.noAds |= productId == InappProductIds.pack1;
+        if(productId == InappProductIds.pack2 && !dataManager.listPets.Exists(pet => pet.imageIndex >= 21 && pet.imageIndex <= 23))
         {
             dataManager.listPets.Add(new PetData { imageIndex = new Random().Next(21, 24) });
         }

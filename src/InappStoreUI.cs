@@ -170,9 +170,9 @@ public class InappStoreUI : BaseUI
             this.loadingPanel.SetActive(false);
             Debug.LogError(key);
 
-            // Only productId9 gets the pet inventory hint, matching its PACK_PET type.
+            // Only pack2 gets the pet inventory hint, matching its PACK_PET type.
             this.buySuccessed(succssed, ()=> {
-            }, key.Equals(InappProductIds.productId9));
+            }, key.Equals(InappProductIds.pack2));
 
             // Runs after every result, failed ones included, so owned packs are greyed as soon as
             // the purchase lands.
@@ -186,7 +186,7 @@ public class InappStoreUI : BaseUI
                 tracker.triggerInAppPurchase(key);
 
                 // Spending is summed in dollars from getKeyByInappData; an unknown key adds 0.
-                // Example: productId7 then productId1 adds 9.99 + 0.99 = 10.98.
+                // Example: gold3 then cardArmor adds 9.99 + 0.99 = 10.98.
                 this.dataManager.iapTotal += (float)inappData.price;
                 this.dataManager.saveData();
             }
@@ -276,62 +276,62 @@ public class InappStoreUI : BaseUI
 
         switch (key)
         {
-            case InappProductIds.productId1:
+            case InappProductIds.cardArmor:
                 inappData.strPrice = "0.99";
                 inappData.strType = "CARD";
                 inappData.strCustomEventTag = "JokerArmor";
                 inappData.price = 0.99f;
                 break;
 
-            case InappProductIds.productId2:
+            case InappProductIds.cardHelmet:
                 inappData.strPrice = "0.99";
                 inappData.strType = "CARD";
                 inappData.strCustomEventTag = "JokerHelmet";
                 inappData.price = 0.99f;
                 break;
-            case InappProductIds.productId3:
+            case InappProductIds.cardWeapon:
                 inappData.strPrice = "0.99";
                 inappData.strType = "CARD";
                 inappData.strCustomEventTag = "JokerWeapon";
                 inappData.price = 0.99f;
                 break;
-            case InappProductIds.productId4:
+            case InappProductIds.cardHorse:
                 inappData.strPrice = "0.99";
                 inappData.strType = "CARD";
                 inappData.strCustomEventTag = "JokerHorse";
                 inappData.price = 0.99f;
                 break;
-            case InappProductIds.productId5:
+            case InappProductIds.gold1:
                 inappData.strPrice = "1.99";
                 inappData.strType = "GOLD";
                 inappData.strCustomEventTag = "25000Gold";
                 inappData.price = 1.99f;
                 break;
-            case InappProductIds.productId6:
+            case InappProductIds.gold2:
                 inappData.strPrice = "5.99";
                 inappData.strType = "GOLD";
                 inappData.strCustomEventTag = "77000Gold";
                 inappData.price = 5.99f;
                 break;
-            case InappProductIds.productId7:
+            case InappProductIds.gold3:
                 inappData.strPrice = "9.99";
                 inappData.strType = "GOLD";
                 inappData.strCustomEventTag = "132000Gold";
                 inappData.price = 9.99f;
                 break;
-            case InappProductIds.productId8:
+            case InappProductIds.pack1:
                 inappData.strPrice = "5.99";
                 inappData.strType = "PACK_NOADS";
                 inappData.strCustomEventTag = "SpecialPACK";
                 inappData.price = 5.99f;
                 break;
-            case InappProductIds.productId9:
+            case InappProductIds.pack2:
                 inappData.strPrice = "15.99";
                 inappData.strType = "PACK_PET";
                 inappData.strCustomEventTag = "SpecialPET";
                 inappData.price = 15.99f;
                 break;
-            case InappProductIds.productId10:
+            case InappProductIds.pack3:
                 inappData.strPrice = "4.99";
                 inappData.strType = "PACK_CARD";
                 inappData.strCustomEventTag = "JokerSET";

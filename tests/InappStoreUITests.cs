@@ -64,8 +64,8 @@ public class InappStoreUITests
     public void buyingNoAdsRemovesTheBannerGreysPack1AndSavesThePrice()
     {
         pay();
-        Assert.Equal("store open | scrolling on | pack1 greyed | pack2 on sale | coins 0 | eggs 0 | iapTotal 5.99 | popup: Buy Successed!", this.after("buy " + InappProductIds.productId8));
-        Assert.Contains("tracker: purchase " + InappProductIds.productId8 + "\nads: banner removed", this.output.ToString());
+        Assert.Equal("store open | scrolling on | pack1 greyed | pack2 on sale | coins 0 | eggs 0 | iapTotal 5.99 | popup: Buy Successed!", this.after("buy " + InappProductIds.pack1));
+        Assert.Contains("tracker: purchase " + InappProductIds.pack1 + "\nads: banner removed", this.output.ToString());
         Assert.Equal(50, Singleton<UIControlManager>.Instance.gameUI.localPosition.y);
         Assert.Equal(5.99f, PlayerPrefs.GetFloat("iapTotal"));
     }
@@ -73,12 +73,12 @@ public class InappStoreUITests
     [Fact]
     public void anUnpaidBuyGivesNothingAndPaidOnesGiveAPetAndCoins()
     {
-        Assert.EndsWith("pack2 on sale | coins 0 | eggs 0 | iapTotal 0 | popup: Buy Failed..", this.after("buy " + InappProductIds.productId9));
+        Assert.EndsWith("pack2 on sale | coins 0 | eggs 0 | iapTotal 0 | popup: Buy Failed..", this.after("buy " + InappProductIds.pack2));
 
         pay();
-        Assert.EndsWith("pack2 greyed | coins 0 | eggs 0 | iapTotal 15.99 | popup: Buy Successed! Check your pet inventory!", this.after("buy " + InappProductIds.productId9));
+        Assert.EndsWith("pack2 greyed | coins 0 | eggs 0 | iapTotal 15.99 | popup: Buy Successed! Check your pet inventory!", this.after("buy " + InappProductIds.pack2));
         Assert.InRange(Singleton<DataManager>.Instance.listPets[0].imageIndex, 21, 23);
-        Assert.Contains("coins 25000", this.after("buy " + InappProductIds.productId5));
+        Assert.Contains("coins 25000", this.after("buy " + InappProductIds.gold1));
     }
 
     [Fact]
@@ -101,7 +101,7 @@ public class InappStoreUITests
         Assert.EndsWith("popup: Restore failed..", this.after("restore"));
 
         pay();
-        this.after("buy " + InappProductIds.productId8);
+        this.after("buy " + InappProductIds.pack1);
         Singleton<DataManager>.Instance.noAds = false;
         Singleton<DataManager>.Instance.saveData();
 
@@ -113,7 +113,7 @@ public class InappStoreUITests
     [Fact]
     public void lookupGivesPriceTypeAndTagAndEmptyForAnUnknownId()
     {
-        InappData data = this.store.getKeyByInappData(InappProductIds.productId7);
+        InappData data = this.store.getKeyByInappData(InappProductIds.gold3);
         Assert.Equal(("9.99", "GOLD", "132000Gold", 9.99f), (data.strPrice, data.strType, data.strCustomEventTag, data.price));
 
         data = this.store.getKeyByInappData("unknown");
