@@ -128,8 +128,8 @@ public class InappStoreUI : BaseUI
     /// </summary>
     void buySuccessed(bool state, PopupDelegate yes = null, bool pet=false)
     {
-        Singleton<UIControlManager>.Instance.setCoinUI((int)this.dataManager.coinCount);
-        Singleton<UIControlManager>.Instance.setEggUI((int)this.dataManager.eggCount);
+        Singleton<UIControlManager>.Instance.setCoinUI(this.dataManager.coinCount);
+        Singleton<UIControlManager>.Instance.setEggUI(this.dataManager.eggCount);
 
         if (state)
         {
@@ -187,7 +187,7 @@ public class InappStoreUI : BaseUI
 
                 // Spending is summed in dollars from getKeyByInappData; an unknown key adds 0.
                 // Example: gold3 then cardArmor adds 9.99 + 0.99 = 10.98.
-                this.dataManager.iapTotal += (float)inappData.price;
+                this.dataManager.iapTotal += inappData.price;
                 this.dataManager.saveData();
             }
 
@@ -216,7 +216,7 @@ public class InappStoreUI : BaseUI
                         // Each completed video grants 2000 coins and bumps the watch count before
                         // saving.
                         this.dataManager.coinCount += 2000;
-                        Singleton<UIControlManager>.Instance.setCoinUI((int)this.dataManager.coinCount);
+                        Singleton<UIControlManager>.Instance.setCoinUI(this.dataManager.coinCount);
                         tracker.triggerSeeAdsReward();
 
                         this.dataManager.rewardVideoWatchCount++;
